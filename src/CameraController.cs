@@ -36,6 +36,7 @@ public class CameraController : MonoBehaviour {
 	void LateUpdate () {
 		switch(cameraState) {
 		case CameraState.CAMERA_FOLLOW_PLAYER:
+		case CameraState.CAMERA_FOLLOW_SKATE:
 			Vector3 cameraPosition = transform.position;
 			// Keeps the view 2 units ahead of the target.
 			cameraPosition.x = cameraFollowTransform.position.x + 2f;

@@ -29,6 +29,7 @@ public class ChickenController : MonoBehaviour
 		{
 			Debug.Log("canJUmp");
 			isJumpInvoked = true;
+			Invoke("addJumpVelocity", 1.0f);
 		}
 	}
 	
@@ -117,6 +118,7 @@ public class ChickenController : MonoBehaviour
 				if (gameObjLayer == 9 || gameObjLayer == 10 || gameObjLayer == 11)
 				{	
 					isJumpInvoked = true;
+					Invoke("addJumpVelocity", 1.0f);
 				}
 			}
 		}

@@ -35,7 +35,7 @@ public class GameController : MonoBehaviour {
 		lifeRevival = GameObject.Find("LifeRevival");
 		lifeRevival.SetActive(false);
 		playerActionController = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerActionController>();
-		gameState = GameStates.GAME_PLAY;
+		gameState = GameStates.GAME_START;
 		isGamePaused = false;
 		// Needs playerActionController, so it must follow the lookup above.
 		initGame();

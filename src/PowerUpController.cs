@@ -32,6 +32,7 @@ public class PowerUpController : MonoBehaviour {
 			magnet.GetComponent<SphereCollider>().enabled=true;
 			// Magnet lasts the pickup's PowerUpTimer seconds, so that component is required.
 			Invoke("DisableMagnet",other.GetComponent<PowerUpTimer>().timer);
+			hudcontroller.poweruptime=(int)other.GetComponent<PowerUpTimer>().timer;
 			hudcontroller.ispowerupactive=true;
 			hudcontroller.poweruptype="magnet";
 			Destroy(other.gameObject);

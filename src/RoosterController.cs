@@ -35,13 +35,14 @@ public class RoosterController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Stores the state and runs its entry action. FOLLOW_PATH has no entry work here, and
-	/// ROOSTER_NONE has no case, so for those only the state changes.
+	/// Stores the state and runs its entry action. FOLLOW_PATH starts a patrol leg, and
+	/// ROOSTER_NONE has no case, so for it only the state changes.
 	/// </summary>
 	public void initRoosterStates(RoosterStates state) {
 		roosterState = state;
 		switch(roosterState) {
 		case RoosterStates.ROOSTER_FOLLOW_PATH:
+			initEnemyMovement();
 			break;
 		case RoosterStates.ROOSTER_FOLLOW_PLAYER:
 			// Stops the patrol tween so it does not fight the per-step MoveUpdate in FixedUpdate.
@@ -92,7 +93,7 @@ public class RoosterController : MonoBehaviour {
 			break;
 		case Direction.DIRECTION_RIGHT:
 			iTween.MoveTo(gameObject,
-			              iTween.Hash("name", "batfollowpath",
+			              iTween.Hash("name", "roosterfollowpath",
 			            		  	  "position", rightEnd,
 			            		  	  "time", distance * 1f,
 			            		      "easetype", iTween.EaseType.linear,
@@ -125,6 +126,14 @@ public class RoosterController : MonoBehaviour {
 		}
 	}
 	
+	/// <summary>
+	/// Runs as each leg's oncomplete and after a side hit: the rooster turns round and patrols on.
+	/// </summary>
+	private void changeDirection() {
+		direction = direction == Direction.DIRECTION_LEFT ? Direction.DIRECTION_RIGHT : Direction.DIRECTION_LEFT;
+		initEnemyMovement();
+	}
+
 	private void changeStateToFollowPath() {
 		initRoosterStates(RoosterStates.ROOSTER_FOLLOW_PATH);
 	}

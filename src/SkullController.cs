@@ -33,6 +33,12 @@ public class SkullController : MonoBehaviour {
 		}
 	}
 	
+	void OnCollisionEnter(Collision other) {
+		if(other.gameObject.tag.Equals("Player")) {
+			onCollided();
+		}
+	}
+	
 	private void onCollided() {
 		// The top stays a trigger while the push plays.
 		topCollider.isTrigger = true;

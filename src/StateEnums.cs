@@ -4,7 +4,7 @@ using UnityEngine;
 /// Members take implicit values from zero in declaration order, so Unity fields serialized as these
 /// enums store integers; inserting or reordering members shifts saved values.
 /// </summary>
-public enum GameStates { GAME_PLAY, GAME_FAILED, GAME_BUY_LIFE, GAME_COMPLETED };
+public enum GameStates { GAME_START, GAME_FAILED, GAME_BUY_LIFE, GAME_COMPLETED };
 
 /// <summary>
 /// The NONE member is zero, so it is the default for any field left unset.
