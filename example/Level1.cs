@@ -68,6 +68,7 @@ public static class Level1 {
 		board.tag = "Player";
 		body<BoxCollider>(board, 8).size = new Vector3(2f, 0.5f, 1f);
 		board.AddComponent<Rigidbody>();
+		board.AddComponent<SpriteRenderer>().size = new Vector3(2f, 0.5f, 1f);
 		PlayerSkateBoardController skate = board.AddComponent<PlayerSkateBoardController>();
 		skate.backWheelCollider = body<WheelCollider>(make("BackWheel", -0.7f, -0.05f, board), 8);
 		skate.frontWheelCollider = body<WheelCollider>(make("FrontWheel", 0.7f, -0.05f, board), 8);

@@ -48,17 +48,21 @@ public abstract class Play {
 		return shown;
 	}
 
-	// Touches the screen where the camera shows the object, and lets go, over it or elsewhere.
-	protected static void click(string name, string camera = "Camera_HUD", bool releaseOver = true) {
+	// Touches the screen where the camera shows the object.
+	protected static void press(string name, string camera = "Camera_HUD") {
 		Vector3 point = find<Camera>(camera).WorldToScreenPoint(GameObject.Find(name).transform.position);
 		Host.Touch(5, point.x, point.y);
 		Host.Frame();
-		if(!releaseOver) {
-			Host.Touch(5, 1f, 1f);
-			Host.Frame();
-		}
+	}
+
+	protected static void release() {
 		Host.Lift(5);
 		Host.Frame();
+	}
+
+	protected static void click(string name, string camera = "Camera_HUD") {
+		press(name, camera);
+		release();
 	}
 
 	protected static void walk(float seconds, float drag = 100f) {

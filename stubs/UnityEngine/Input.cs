@@ -65,7 +65,7 @@ namespace UnityEngine
 
 		internal static void sendPointerEvents()
 		{
-			GameObject under = touches.Count > 0 && touches[0].phase != TouchPhase.Ended ? pick(touches[0].position) : null;
+			GameObject under = touches.Count > 0 ? pick(touches[0].position) : null;
 			if (under != hover) {
 				if (hover != null) {
 					hover.SendMessage("OnMouseExit");
