@@ -79,6 +79,21 @@ public abstract class Play {
 		Host.Frame();
 	}
 
+	// Runs frames until the condition holds, for at most the given seconds.
+	protected static bool until(System.Func<bool> done, float seconds = 5f) {
+		for(float t = 0f; t < seconds && !done(); t += 0.02f) {
+			Host.Frame();
+		}
+		return done();
+	}
+
+	// Drops the player onto the top of the object and waits for it to bounce off.
+	protected static bool stomp(GameObject player, GameObject target) {
+		player.transform.position = target.transform.position + new Vector3(0f, 1.6f, 0f);
+		player.rigidbody.velocity = Vector3.zero;
+		return until(() => player.rigidbody.velocity.y > 5f, 1f);
+	}
+
 	protected static GameObject solid(string name, float x, float y, float width, int layer, string tag = "Untagged") {
 		GameObject o = Level1.make(name, x, y);
 		Level1.body<BoxCollider>(o, layer).size = new Vector3(width, 1f, 1f);
