@@ -108,6 +108,16 @@ public class LevelPlayTests : Play {
 	}
 
 	[Fact]
+	public void J4_whileWalkingOnlyASecondFingerJumps() {
+		GameObject player = level();
+		walk(0.5f, 600f);
+		Assert.True(Input.GetTouch(0).position.x > Screen.width / 2);
+		Assert.Equal(0f, player.rigidbody.velocity.y, 1);
+		jump();
+		Assert.True(player.rigidbody.velocity.y > 6f);
+	}
+
+	[Fact]
 	public void J4_platformOnLayer10IsPassedUpThroughAndLandedOn() {
 		GameObject player = level();
 		solid("Ledge", 0f, 1f, 4f, 10);
@@ -160,6 +170,7 @@ public class LevelPlayTests : Play {
 		soundOn();
 		GameObject player = level();
 		GameObject coin = GameObject.FindGameObjectsWithTag("Coins")[0];
+		find<SphereCollider>("Magnet").enabled = true;
 		player.transform.position = coin.transform.position;
 		Host.Frame();
 		Assert.Equal("200", text("HUD_Score"));
