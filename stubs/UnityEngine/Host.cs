@@ -86,7 +86,7 @@ namespace UnityEngine
 					step(r);
 				}
 			}
-			foreach (Animator a in FindAll<Animator>()) {
+			foreach (Animator a in Object.FindObjectsOfType<Animator>()) {
 				if (a.enabled) {
 					a.advance(scaled);
 				}
@@ -144,12 +144,10 @@ namespace UnityEngine
 			return found;
 		}
 
-		internal static T[] FindAll<T>() where T : Component { return Object.FindObjectsOfType<T>(); }
-
 		private static List<MonoBehaviour> behaviours(bool started)
 		{
 			List<MonoBehaviour> found = new List<MonoBehaviour>();
-			foreach (MonoBehaviour b in FindAll<MonoBehaviour>()) {
+			foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>()) {
 				if (b.enabled && b.started == started) {
 					found.Add(b);
 				}

@@ -88,7 +88,7 @@ namespace UnityEngine
 		// The collider under a screen point, through the camera of highest depth that shows one.
 		private static GameObject pick(Vector2 point)
 		{
-			List<Camera> cameras = new List<Camera>(Host.FindAll<Camera>()).FindAll(c => c.enabled);
+			List<Camera> cameras = new List<Camera>(Object.FindObjectsOfType<Camera>()).FindAll(c => c.enabled);
 			cameras.Sort((a, b) => b.depth.CompareTo(a.depth));
 			foreach (Camera camera in cameras) {
 				Vector3 world = camera.ScreenToWorldPoint(new Vector3(point.x, point.y));
@@ -118,7 +118,7 @@ namespace UnityEngine
 
 		public static Camera main
 		{
-			get { return new List<Camera>(Host.FindAll<Camera>()).Find(c => c.enabled && c.tag == "MainCamera"); }
+			get { return new List<Camera>(Object.FindObjectsOfType<Camera>()).Find(c => c.enabled && c.tag == "MainCamera"); }
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position)

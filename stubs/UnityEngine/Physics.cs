@@ -156,7 +156,7 @@ namespace UnityEngine
 		internal static List<Collider> colliders()
 		{
 			List<Collider> found = new List<Collider>();
-			foreach (Collider c in Host.FindAll<Collider>()) {
+			foreach (Collider c in Object.FindObjectsOfType<Collider>()) {
 				if (c.live && !(c is WheelCollider)) {
 					found.Add(c);
 				}
@@ -210,7 +210,7 @@ namespace UnityEngine
 
 		internal static void step(float dt)
 		{
-			foreach (Rigidbody body in Host.FindAll<Rigidbody>()) {
+			foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>()) {
 				if (!body.isKinematic) {
 					body.velocity += ((body.useGravity ? gravity : Vector3.zero) + body.acceleration) * dt;
 					body.position += body.velocity * dt;
