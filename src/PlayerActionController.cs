@@ -273,6 +273,7 @@ public class PlayerActionController : MonoBehaviour {
 
 		if(rigidbody.velocity.y <= 3.0f) {
 			if ((layerIndex == 9) || (layerIndex == 10) || (layerIndex == 11) || (layerIndex == 13)) {
+				isJumping = false;
 				
 				if (other.gameObject.tag.Equals ("MovingPlatform")) {
 					// Parenting to a moving platform carries the player with it.

@@ -58,8 +58,10 @@ public class LevelPlayTests : Play {
 		GameObject player = level();
 		walk(0.3f);
 		float early = player.rigidbody.velocity.x;
-		Host.Run(1f);
+		jump();
+		Host.Run(1.5f);
 		Assert.True(early > 0f && early < 8f);
+		Assert.Equal(0f, player.rigidbody.velocity.y, 2);
 		Assert.Equal(8f, player.rigidbody.velocity.x, 2);
 		Assert.True(player.transform.position.x > 5f);
 		Host.Lift(0);
