@@ -110,6 +110,7 @@ public static class Level1 {
 		hudController.powerUpTimeContainer = make("HUD_PowerUp", -6f, 102f, hud);
 		hudController.HUDMagnet = make("HUD_Magnet", -6f, 102f, hudController.powerUpTimeContainer);
 		hudController.HUDSkate = make("HUD_Skate", -6f, 102f, hudController.powerUpTimeContainer);
+		hudController.HUDMagnet.SetActive(false); hudController.HUDSkate.SetActive(false);
 		hudController.powerUpTimeObject = text("HUD_PowerUpTime", -5f, 102f, hudController.powerUpTimeContainer).gameObject;
 		button("HUD_BTN_Pause", 7f, 104f, hud, hud);
 		hudController.pauseMenu = make("PauseMenu", 0f, 100f, hud);

@@ -199,6 +199,7 @@ public class LevelPlayTests : Play {
 		Host.Run(1.1f);
 		Assert.Equal("3", text("HUD_PowerUpTime"));
 		Assert.NotNull(GameObject.Find("HUD_Magnet"));
+		Assert.Null(GameObject.Find("HUD_Skate"));
 		Host.Run(2f);
 		Assert.Equal("1", text("HUD_PowerUpTime"));
 		Host.Run(1f);
@@ -257,6 +258,7 @@ public class LevelPlayTests : Play {
 		Host.Run(0.6f);
 		Assert.Equal("3", text("HUD_PowerUpTime"));
 		Assert.NotNull(GameObject.Find("HUD_Skate"));
+		Assert.Null(GameObject.Find("HUD_Magnet"));
 		jump();
 		Assert.True(board.rigidbody.velocity.y > 5f);
 		Host.Run(0.2f);
