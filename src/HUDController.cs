@@ -101,9 +101,8 @@ public class HUDController : MonoBehaviour {
 		if(health <= 0) {
 			tempScale.x = 0;
 		} else {
-			// Subtracts health/3 from the current x scale; for example, health 2 takes a scale of
-			// 1 down to 1/3.
-			tempScale.x -= (health / 3f);
+			// The x scale shows the health left out of 3; for example, health 2 gives 2/3.
+			tempScale.x = (health / 3f);
 		}
 
 		EnemyHealthBar.transform.localScale = tempScale;

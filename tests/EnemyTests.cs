@@ -100,13 +100,12 @@ public class EnemyTests : Play {
 		Assert.Equal(1f, bar.localScale.x);
 		player.transform.position = new Vector3(15f, 0f, 0f);
 		Assert.True(until(() => boss.rigidbody.velocity.x == 0f, 5f));
-		Assert.True(stomp(player, boss.gameObject));
-		Assert.Equal(1f / 3f, bar.localScale.x, 3);
-		Assert.Equal(4.5f, bar.renderer.bounds.min.x, 3);
-		until(() => boss.rigidbody.velocity.x == 0f);
-		Assert.True(stomp(player, boss.gameObject));
-		until(() => boss.rigidbody.velocity.x == 0f);
-		Assert.True(stomp(player, boss.gameObject));
+		foreach(float left in new float[] { 2f / 3f, 1f / 3f, 0f }) {
+			until(() => boss.rigidbody.velocity.x == 0f);
+			Assert.True(stomp(player, boss.gameObject));
+			Assert.Equal(left, bar.localScale.x, 3);
+			Assert.Equal(4.5f, bar.renderer.bounds.min.x, 3);
+		}
 		Host.Frame();
 		Assert.True(boss == null);
 		Assert.False(gate.activeSelf);
