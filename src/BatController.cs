@@ -47,8 +47,8 @@ public class BatController : MonoBehaviour {
 			break;
 		case BatStates.BAT_FOLLOW_PLAYER:
 			Debug.Log("prevBatstate: " + prevBatState);
-			// Stops running tweens so a patrol leg does not fight the per-step MoveUpdate.
-			iTween.Stop();
+			// Stops this bat's tweens so a patrol leg does not fight the per-step MoveUpdate.
+			iTween.Stop(gameObject);
 			break;
 		case BatStates.BAT_MOVE_TO_PATH:
 			float distToLeftEnd = Vector3.Distance(transform.position, leftEnd.position);

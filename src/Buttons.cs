@@ -120,7 +120,7 @@ public class Buttons : MonoBehaviour {
 				meshRenderer.materials[0].color = Color.black;
 			}
         }
-        else if (buttonSpriteRend != null)
+        else if (buttonNormal != null)
         {
                 buttonSpriteRend.sprite = buttonNormal;
         }

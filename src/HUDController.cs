@@ -41,7 +41,8 @@ public class HUDController : MonoBehaviour {
         if(ispowerupactive)
 		{
 			// Started from the polled flag, which is cleared at once, so each activation starts
-			// one countdown.
+			// one countdown in place of any still running.
+			CancelInvoke("powerUpTextTimer");
 			InvokeRepeating("powerUpTextTimer", 1, 1);
 			ispowerupactive = false;
 

@@ -69,6 +69,7 @@ public class PistonController : MonoBehaviour
 		stateInfo = animator.GetCurrentAnimatorStateInfo(0);
 		if (other.gameObject.tag.Equals("Player"))
 		{
+			CancelInvoke("resetPosition");
 			if (stateInfo.nameHash == startStateHash)
 			{
 				animator.SetBool("Start", false);

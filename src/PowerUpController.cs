@@ -31,6 +31,7 @@ public class PowerUpController : MonoBehaviour {
 		{
 			magnet.GetComponent<SphereCollider>().enabled=true;
 			// Magnet lasts the pickup's PowerUpTimer seconds, so that component is required.
+			CancelInvoke("DisableMagnet");
 			Invoke("DisableMagnet",other.GetComponent<PowerUpTimer>().timer);
 			hudcontroller.poweruptime=(int)other.GetComponent<PowerUpTimer>().timer;
 			hudcontroller.ispowerupactive=true;

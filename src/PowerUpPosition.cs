@@ -32,6 +32,7 @@ public class PowerUpPosition : MonoBehaviour {
 		{
 
 			gameObject.transform.position= new Vector3(spawnpoints[randomnumber].transform.position.x,spawnpoints[randomnumber].transform.position.y,0F);
+			enabled = false;
 		}
 	}
 

@@ -46,9 +46,12 @@ public class RoosterController : MonoBehaviour {
 			break;
 		case RoosterStates.ROOSTER_FOLLOW_PLAYER:
 			// Stops the patrol tween so it does not fight the per-step MoveUpdate in FixedUpdate.
-			iTween.StopByName("roosterfollowpath");
+			iTween.Stop(gameObject);
 			break;
 		case RoosterStates.ROOSTER_MOVE_TO_PATH:
+			if(isEnemyDead) {
+				break;
+			}
 			float distToLeftEnd = Vector3.Distance(transform.position, leftEnd.position);
 			float distToRightEnd = Vector3.Distance(transform.position, rightEnd.position);
 			// Heads back to the nearer end and records the opposite side as the next heading.
@@ -142,7 +145,7 @@ public class RoosterController : MonoBehaviour {
 	void OnCollisionEnter(Collision other) {
 		GameObject other_gameobject = other.gameObject;
 		int other_layer = other_gameobject.layer;
-		if(other_gameobject.tag.Equals("Player")) {
+		if(other_gameobject.tag.Equals("Player") && !isEnemyDead) {
 			// It is a stomp only when the player's pivot is above the top of this collider. Side
 			// and bottom contacts hurt the player instead.
 			if(other_gameobject.transform.position.y > gameObject.collider.bounds.max.y) {
@@ -169,6 +172,6 @@ public class RoosterController : MonoBehaviour {
 		isEnemyDead = true;
 		
 		initRoosterStates(RoosterStates.ROOSTER_NONE);
-		iTween.StopByName("roosterfollowpath");
+		iTween.Stop(gameObject);
 	}
 }

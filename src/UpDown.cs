@@ -21,10 +21,10 @@ public class UpDown : MonoBehaviour
 		// Wrapping by a full 360 leaves the sine unchanged and keeps angle bounded.
 		if (angle > 270) angle -= 360;
 		
-		newPosition = transform.position;
+		newPosition = transform.localPosition;
 		// The offset runs from 0 to maxUpAndDown: sin -1 gives 0 and sin 1 gives the full value,
 		// so the default -3 swings downward.
 		newPosition.y = startHeight + maxUpAndDown*(1+Mathf.Sin(angle*toDegrees))/2;
-		transform.position = newPosition;
+		transform.localPosition = newPosition;
 	}
 }

@@ -57,6 +57,12 @@ public class iTween : MonoBehaviour {
 		}
 	}
 
+	public static void Stop(GameObject target) {
+		foreach (iTween tween in target.GetComponents<iTween>()) {
+			tween.end();
+		}
+	}
+
 	public static void StopByName(string name) {
 		foreach (iTween tween in FindObjectsOfType<iTween>()) {
 			if (tween.tweenName == name) {

@@ -135,14 +135,27 @@ public class EnemyTests : Play {
 		return o;
 	}
 
+	static BatController batPatrol(string name, float x, float width) {
+		BatController bat = flyer(name, x).AddComponent<BatController>();
+		bat.batParent = bat.transform.parent.gameObject;
+		bat.leftEnd = Level1.make(name + "Left", x, 0f).transform;
+		bat.rightEnd = Level1.make(name + "Right", x + width, 0f).transform;
+		bat.direction = Direction.DIRECTION_RIGHT;
+		return bat;
+	}
+
+	static RoosterController roosterPatrol(string name, float x) {
+		RoosterController rooster = flyer(name, x).AddComponent<RoosterController>();
+		rooster.leftEnd = Level1.make(name + "Left", x, 0f).transform;
+		rooster.rightEnd = Level1.make(name + "Right", x + 4f, 0f).transform;
+		rooster.direction = Direction.DIRECTION_RIGHT;
+		return rooster;
+	}
+
 	[Fact]
 	public void J21_batPatrolsChasesReturnsAndIsStomped() {
 		GameObject player = level();
-		BatController bat = flyer("Bat", 30f).AddComponent<BatController>();
-		bat.batParent = bat.transform.parent.gameObject;
-		bat.leftEnd = Level1.make("BatLeft", 30f, 0f).transform;
-		bat.rightEnd = Level1.make("BatRight", 34f, 0f).transform;
-		bat.direction = Direction.DIRECTION_RIGHT;
+		BatController bat = batPatrol("Bat", 30f, 4f), other = batPatrol("Bat2", 50f, 4f);
 		bat.destroyParticles = Host.Prefab(Level1.make("Particles", 0f, 0f)).transform;
 		GameObject zone = trigger("BatZone", 20f, 0f);
 		zone.GetComponent<BoxCollider>().size = new Vector3(4f, 10f, 1f);
@@ -152,6 +165,7 @@ public class EnemyTests : Play {
 		player.transform.position = new Vector3(20f, 0f, 0f);
 		Host.Run(1f);
 		Assert.True(bat.transform.position.x < 30f);
+		Assert.Equal(53f, other.transform.position.x, 0);
 		player.transform.position = new Vector3(5f, 0f, 0f);
 		Assert.True(until(() => bat.transform.position.x > 30.5f, 8f));
 		Assert.True(stomp(player, bat.gameObject));
@@ -163,11 +177,7 @@ public class EnemyTests : Play {
 	[Fact]
 	public void J21_aSideTouchHurtsAndTurnsAPatrollingBat() {
 		GameObject player = level();
-		BatController bat = flyer("Bat", 30f).AddComponent<BatController>();
-		bat.batParent = bat.transform.parent.gameObject;
-		bat.leftEnd = Level1.make("BatLeft", 30f, 0f).transform;
-		bat.rightEnd = Level1.make("BatRight", 36f, 0f).transform;
-		bat.direction = Direction.DIRECTION_RIGHT;
+		BatController bat = batPatrol("Bat", 30f, 6f);
 		player.transform.position = new Vector3(33f, 0f, 0f);
 		Assert.True(until(() => hearts() == 5, 3f));
 		float x = bat.transform.position.x;
@@ -178,10 +188,7 @@ public class EnemyTests : Play {
 	[Fact]
 	public void J21_roosterPatrolsChasesReturnsAndIsStomped() {
 		GameObject player = level();
-		RoosterController rooster = flyer("Rooster", 30f).AddComponent<RoosterController>();
-		rooster.leftEnd = Level1.make("RoosterLeft", 30f, 0f).transform;
-		rooster.rightEnd = Level1.make("RoosterRight", 34f, 0f).transform;
-		rooster.direction = Direction.DIRECTION_RIGHT;
+		RoosterController rooster = roosterPatrol("Rooster", 30f), other = roosterPatrol("Rooster2", 50f);
 		GameObject zone = trigger("RoosterZone", 20f, 0f);
 		zone.GetComponent<BoxCollider>().size = new Vector3(4f, 10f, 1f);
 		zone.AddComponent<RoosterChaseController>().roosterController = rooster;
@@ -197,9 +204,16 @@ public class EnemyTests : Play {
 		Assert.True(until(() => rooster.transform.position.x > 30.5f, 8f));
 		Assert.True(stomp(player, rooster.gameObject));
 		Assert.True(rooster.animation.IsPlaying("attack/death"));
-		float x = rooster.transform.position.x;
+		float x = rooster.transform.position.x, otherX = other.transform.position.x;
+		player.transform.position = new Vector3(20f, 0f, 0f);
+		Host.Run(0.5f);
+		int shown = hearts();
+		player.transform.position = rooster.transform.position + new Vector3(-0.9f, 0f, 0f);
+		player.rigidbody.velocity = Vector3.zero;
 		Host.Run(1f);
 		Assert.Equal(x, rooster.transform.position.x);
+		Assert.Equal(shown, hearts());
+		Assert.NotEqual(otherX, other.transform.position.x);
 	}
 
 	static GameObject prefab(string name, string tag = "Untagged") {

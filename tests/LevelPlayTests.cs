@@ -205,6 +205,12 @@ public class LevelPlayTests : Play {
 		Host.Run(1f);
 		Assert.False(find<SphereCollider>("Magnet").enabled);
 		Assert.Null(GameObject.Find("HUD_PowerUp"));
+		foreach(float wait in new float[] { 1.5f, 1.7f }) {
+			trigger("MagnetPowerUp", 3f, 0f, "MagnetPowerUp").AddComponent<PowerUpTimer>().timer = 2f;
+			Host.Run(wait);
+		}
+		Assert.True(find<SphereCollider>("Magnet").enabled);
+		Assert.Equal("2", text("HUD_PowerUpTime"));
 	}
 
 	static GameObject mysteryBox(float x, bool plus) {
@@ -507,6 +513,8 @@ public class LevelPlayTests : Play {
 		plain.AddComponent<Buttons>().buttonDelegate = recorder.gameObject;
 		Buttons disabled = Level1.button("Disabled_BTN", 3f, 103f, null, recorder.gameObject);
 		disabled.buttonDisabled = new Sprite();
+		Buttons drawn = Level1.button("Drawn_BTN", 6f, 103f, null, recorder.gameObject);
+		Sprite art = drawn.GetComponent<SpriteRenderer>().sprite = new Sprite();
 		Host.Frame();
 		press("Plain_BTN");
 		Assert.Equal(Color.gray, plain.renderer.materials[0].color);
@@ -517,5 +525,8 @@ public class LevelPlayTests : Play {
 		click("Disabled_BTN");
 		Assert.Same(disabled.buttonDisabled, disabled.GetComponent<SpriteRenderer>().sprite);
 		Assert.Null(recorder.pressed);
+		drawn.setEnabled(false);
+		drawn.setEnabled(true);
+		Assert.Same(art, drawn.GetComponent<SpriteRenderer>().sprite);
 	}
 }

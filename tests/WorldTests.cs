@@ -126,6 +126,11 @@ public class WorldTests : Play {
 		Host.Run(1.5f);
 		Assert.True(inState(piston.animator, "End"));
 		player.transform.position = new Vector3(5f, 0f, 0f);
+		Host.Run(0.5f);
+		player.transform.position = new Vector3(12f, 1.6f, 0f);
+		Host.Run(1.5f);
+		Assert.True(inState(piston.animator, "End"));
+		player.transform.position = new Vector3(5f, 0f, 0f);
 		Host.Run(0.9f);
 		Assert.True(inState(piston.animator, "End"));
 		Host.Run(1.5f);
@@ -181,7 +186,7 @@ public class WorldTests : Play {
 		AxisRotation turn = Level1.make("Turn", 0f, 0f).AddComponent<AxisRotation>();
 		turn.axis = Vector3.forward;
 		turn.speed = 1.8f;
-		UpDown bob = Level1.make("Bob", 0f, 2f).AddComponent<UpDown>();
+		UpDown bob = Level1.make("Bob", 0f, 2f, Level1.make("BobBase", 0f, 3f)).AddComponent<UpDown>();
 		MoveObject[] movers = new MoveObject[2];
 		for(int i = 0; i < 2; i++) {
 			movers[i] = Level1.make("Mover" + i, 0f, 0f).AddComponent<MoveObject>();
@@ -235,14 +240,15 @@ public class WorldTests : Play {
 	[Fact]
 	public void J30_powerUpMovesToARandomFreeSpawnPoint() {
 		UnityEngine.Random.seed = 3;
-		foreach(float x in new float[] { 0f, 10f, 20f }) {
+		foreach(float x in new float[] { 0f, 10f, 20f, 30f }) {
 			Level1.make("Spawn", x, 10f).tag = "PowerUpSpawn";
 		}
 		solid("Rock", 11f, 10f, 1f, 11);
-		GameObject powerUp = Level1.make("PowerUp", 0f, 0f);
+		GameObject powerUp = solid("PowerUp", 0f, 0f, 1f, 0);
 		powerUp.AddComponent<PowerUpPosition>();
 		Host.Run(1f);
 		Assert.Equal(new Vector3(20f, 10f, 0f), powerUp.transform.position);
+		Assert.False(until(() => powerUp.transform.position.x != 20f, 1f));
 	}
 
 	[Fact]
