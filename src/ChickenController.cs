@@ -141,7 +141,7 @@ public class ChickenController : MonoBehaviour
 			{
 				PlayerMainController.getPlayerMainController().reduceHealth(1);
 			}
-		}else if(gameObj.tag.Equals("Player") && rooster_health < 3)
+		}else if(gameObj.tag.Equals("Player") && rooster_health < 3 && !isEnemyDead)
 		{
 			playerActionController.addJumpVelocity(6.0f);
 			

@@ -153,9 +153,9 @@ public class GameController : MonoBehaviour {
 		int levelMinute = levelTime / 60;
 		int levelSecond = levelTime % 60;
 		if(levelSecond < 10) {
-			timeText.text = "0" + levelMinute + ":0" + levelSecond;
+			timeText.text = levelMinute.ToString("00") + ":0" + levelSecond;
 		} else {
-			timeText.text = "0" + levelMinute + ":" + levelSecond;
+			timeText.text = levelMinute.ToString("00") + ":" + levelSecond;
 		}
 	}
 	

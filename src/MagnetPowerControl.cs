@@ -15,8 +15,8 @@ public class MagnetPowerControl : MonoBehaviour {
 	void OnTriggerEnter(Collider other){
 		if (other.gameObject.tag == "MagnetPowerUp") {
 			magnet.GetComponent<SphereCollider>().enabled = true;
-			// A second pickup before the first expires schedules another disable, so the earlier
-			// one can switch the magnet off early.
+			// A second pickup before the first expires replaces the earlier disable.
+			CancelInvoke("DisableMagnet");
 			Invoke("DisableMagnet", other.GetComponent<PowerUpTimer>().timer);
 			Destroy(other.gameObject);
 			Debug.Log("Collision with magnet");

@@ -15,13 +15,12 @@ public class ParticleCollider : MonoBehaviour {
 	}
 	
 	void OnParticleCollision(GameObject other) {	
-		// Allows at most one hit per second. Any particle collision resets the wait once it has
-		// elapsed, even when it is not the player.
+		// Allows at most one hit on the player per second; other collisions leave the wait alone.
 		if(delay < 1f) {
 			return;
 		}
-		delay = 0f;
 		if(other.tag.Equals("Player")) {
+			delay = 0f;
 			GameObject other_gameObject = other.gameObject;
 			PlayerMainController.getPlayerMainController().reduceHealth(1);
 		}
