@@ -13,7 +13,7 @@ public class CheckPoints : MonoBehaviour {
 	
 	private void OnTriggerEnter(Collider other) {
 		// Only objects on layer 8 activate a checkpoint.
-		if(other.gameObject.layer != 8) {
+		if(other.gameObject.layer != GameConstants.LAYER_PLAYER) {
 			return;
 		}
 		// Turning the collider off makes each checkpoint fire once per load.

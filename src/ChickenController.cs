@@ -115,7 +115,7 @@ public class ChickenController : MonoBehaviour
 		{
 			if (rigidbody.velocity.y <= 3.0f)
 			{
-				if (gameObjLayer == 9 || gameObjLayer == 10 || gameObjLayer == 11)
+				if (gameObjLayer == GameConstants.LAYER_GROUND || gameObjLayer == GameConstants.LAYER_PLATFORM || gameObjLayer == GameConstants.LAYER_STATIC_COLLIDER)
 				{	
 					isJumpInvoked = true;
 					Invoke("addJumpVelocity", 1.0f);
@@ -123,7 +123,7 @@ public class ChickenController : MonoBehaviour
 			}
 		}
 		// Layers 11 and 12 stop the chicken and turn it after 0.2 s.
-		if (gameObj.layer == 11 || gameObj.layer == 12)
+		if (gameObj.layer == GameConstants.LAYER_STATIC_COLLIDER || gameObj.layer == GameConstants.LAYER_ENEMY)
 		{
 			rigidbody.velocity = Vector3.zero;
 			Invoke("changeDirection", 0.2f);

@@ -79,7 +79,7 @@ public class GameController : MonoBehaviour {
 			CancelInvoke("updateLevelTime");
 			// A revival costs 2500. At 2500 or less, the level restarts from the beginning with
 			// the timer zeroed, so a Yes purchase always leaves at least 1 point.
-			if(score <=  2500) {
+			if(score <=  GameConstants.REVIVAL_MONEY) {
 				PlayerPrefs.SetInt("isStartCheckPoint", 0);
 				PlayerPrefs.SetInt("currLevelTime", 0);
 				Invoke("restartLevel", 1f);
@@ -169,7 +169,7 @@ public class GameController : MonoBehaviour {
 			if(buttonObject.name.Equals("BTN_Yes")) {
 				// The reduced score and the elapsed time carry into the reloaded level, so the
 				// timer continues.
-				score -= 2500;
+				score -= GameConstants.REVIVAL_MONEY;
 				PlayerPrefs.SetInt("isStartCheckPoint", 1);
 				PlayerPrefs.SetInt("totalLevelScore", score);
 				PlayerPrefs.SetInt("currLevelTime", levelTime);

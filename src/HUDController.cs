@@ -52,7 +52,7 @@ public class HUDController : MonoBehaviour {
 	public void moveCoin(Transform coinTransform, out Vector3 endPosition) {
 		endPosition = Vector3.zero;		// dummy initialization;
 		//pseudo collapse the coin object into another layer for future destroying, and just in case
-		coinTransform.gameObject.layer = 17;
+		coinTransform.gameObject.layer = GameConstants.LAYER_HUD;
 		// Maps the coin from the main camera's screen point into HUD camera space. It then appears
 		// at the same screen spot on its way to coinHud.
 		Vector3 viewPosition = mainCamera.WorldToScreenPoint(coinTransform.position);

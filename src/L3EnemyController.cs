@@ -37,7 +37,7 @@ public class L3EnemyController : MonoBehaviour {
 
 	void OnCollisionEnter(Collision other)
 	{
-		if(other.gameObject.layer == 8)
+		if(other.gameObject.layer == GameConstants.LAYER_PLAYER)
 		{
 			// Counts as a stomp when the player's lowest bound is above the enemy's pivot: the
 			// player bounces and the enemy goes back to its start.

@@ -15,7 +15,7 @@ public class L6BeltController : MonoBehaviour {
 	/// </summary>
 	void OnCollisionEnter(Collision other)
 	{
-		if (other.gameObject.layer == 8) 
+		if (other.gameObject.layer == GameConstants.LAYER_PLAYER) 
 		{	
 			isPlayerCollided = true;
 		}
@@ -23,7 +23,7 @@ public class L6BeltController : MonoBehaviour {
 
 	void OnCollisionExit(Collision other)
 	{
-		if (other.gameObject.layer == 8) 
+		if (other.gameObject.layer == GameConstants.LAYER_PLAYER) 
 		{	
 			isPlayerCollided = false;
 		}

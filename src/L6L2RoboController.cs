@@ -60,7 +60,7 @@ public class L6L2RoboController : MonoBehaviour
 				{
 					state = L2RoboState.STATE_SLIDE;
 				}
-				else if(other.gameObject.layer == 9)
+				else if(other.gameObject.layer == GameConstants.LAYER_GROUND)
 				{
 					state = L2RoboState.STATE_ATTACK;
 					initEnemyMovement();
@@ -72,7 +72,7 @@ public class L6L2RoboController : MonoBehaviour
 				{
 					changeDirection();
 				}
-				else if (other.gameObject.layer == 8)
+				else if (other.gameObject.layer == GameConstants.LAYER_PLAYER)
 				{
 					// The player's lowest point above this enemy's pivot counts as a stomp: the
 					// player bounces and the enemy is destroyed. Any other touch costs the player

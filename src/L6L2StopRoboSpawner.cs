@@ -23,7 +23,7 @@ public class L6L2StopRoboSpawner : MonoBehaviour
 		{
 			return;
 		}
-		if (other.gameObject.layer == 8) 
+		if (other.gameObject.layer == GameConstants.LAYER_PLAYER) 
 		{
 			GetComponent<SpriteRenderer>().sprite = greenSprite;
 			// With no arguments this cancels every pending Invoke on the spawner, not just

@@ -132,7 +132,7 @@ public class L6RoboController : MonoBehaviour
 		{
 			if (rigidbody.velocity.y <= 3.0f)
 			{
-				if (gameObjLayer == 9 || gameObjLayer == 10 || gameObjLayer == 11)
+				if (gameObjLayer == GameConstants.LAYER_GROUND || gameObjLayer == GameConstants.LAYER_PLATFORM || gameObjLayer == GameConstants.LAYER_STATIC_COLLIDER)
 				{	
 					isJumpInvoked = true;
 					Invoke("addJumpVelocity", 1.0f);
@@ -141,7 +141,7 @@ public class L6RoboController : MonoBehaviour
 		}
 		// Layers 11 and 12 stop the boss and turn it after 0.2 s without entering ROBO_IDLE, so it
 		// stays vulnerable to nothing.
-		if (gameObj.layer == 11 || gameObj.layer == 12)
+		if (gameObj.layer == GameConstants.LAYER_STATIC_COLLIDER || gameObj.layer == GameConstants.LAYER_ENEMY)
 		{
 			rigidbody.velocity = Vector3.zero;
 			Invoke("changeDirection", 0.2f);

@@ -57,7 +57,7 @@ public class LevelCompletion : MonoBehaviour {
 			currentLevel++;
 			// Ten levels in all; past the tenth the player goes to the closing video scene
 			// instead.
-			if(currentLevel <= 10){
+			if(currentLevel <= GameConstants.TOTAL_LEVEL){
 				string nextLevelPath = "Level"+currentLevel;
 				// Starting a new level resets checkpoint and elapsed-time state so it does not
 				// carry over.

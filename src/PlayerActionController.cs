@@ -186,12 +186,12 @@ public class PlayerActionController : MonoBehaviour {
 				Vector3 pos = transform.position;
 				pos.y = collider.bounds.min.y - 0.01f;
 				if (Physics.Raycast (pos, Vector3.down, out hit, 0.5f)) {
-					if (hit.collider.gameObject.layer == 10) {
-						Physics.IgnoreLayerCollision (8, 10, false);
+					if (hit.collider.gameObject.layer == GameConstants.LAYER_PLATFORM) {
+						Physics.IgnoreLayerCollision (GameConstants.LAYER_PLAYER, GameConstants.LAYER_PLATFORM, false);
 					}
 				}
 			} else {
-				Physics.IgnoreLayerCollision (8, 10, true);
+				Physics.IgnoreLayerCollision (GameConstants.LAYER_PLAYER, GameConstants.LAYER_PLATFORM, true);
 			}
 		}
 				
@@ -272,7 +272,7 @@ public class PlayerActionController : MonoBehaviour {
 		numOfCollisions++;
 
 		if(rigidbody.velocity.y <= 3.0f) {
-			if ((layerIndex == 9) || (layerIndex == 10) || (layerIndex == 11) || (layerIndex == 13)) {
+			if ((layerIndex == GameConstants.LAYER_GROUND) || (layerIndex == GameConstants.LAYER_PLATFORM) || (layerIndex == GameConstants.LAYER_STATIC_COLLIDER) || (layerIndex == GameConstants.LAYER_CAN_JUMP)) {
 				isJumping = false;
 				
 				if (other.gameObject.tag.Equals ("MovingPlatform")) {
@@ -280,11 +280,11 @@ public class PlayerActionController : MonoBehaviour {
 					transform.parent = other.gameObject.transform;
 				}
 				
-				if(layerIndex == 13) {
+				if(layerIndex == GameConstants.LAYER_CAN_JUMP) {
 					isOnCanJumpCollider = true;
 				}
 
-				if(layerIndex == 10) {
+				if(layerIndex == GameConstants.LAYER_PLATFORM) {
 					isCheckLayerIgnoreCollision = false;
 				}
 			}
@@ -296,7 +296,7 @@ public class PlayerActionController : MonoBehaviour {
 		int layerIndex = other.gameObject.layer;
 		numOfCollisions--;
 		
-		if ((layerIndex == 9) || (layerIndex == 10) || (layerIndex == 11) || (layerIndex == 13)) {
+		if ((layerIndex == GameConstants.LAYER_GROUND) || (layerIndex == GameConstants.LAYER_PLATFORM) || (layerIndex == GameConstants.LAYER_STATIC_COLLIDER) || (layerIndex == GameConstants.LAYER_CAN_JUMP)) {
 			if (other.gameObject.tag.Equals ("MovingPlatform")) {
 				activePlatform = null;
 				transform.parent = null;
@@ -304,11 +304,11 @@ public class PlayerActionController : MonoBehaviour {
 				transform.localScale = Vector3.one;
 			}
 			
-			if(layerIndex == 13) {
+			if(layerIndex == GameConstants.LAYER_CAN_JUMP) {
 				isOnCanJumpCollider = false;
 			}
 
-			if(layerIndex == 10) {
+			if(layerIndex == GameConstants.LAYER_PLATFORM) {
 				isCheckLayerIgnoreCollision = true;
 			}
 		}

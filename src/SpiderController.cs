@@ -121,8 +121,8 @@ public class SpiderController : MonoBehaviour {
 		{
 			if (rigidbody.velocity.y <= 3f)
 			{
-				if (otherLayer == 9 || otherLayer == 10 
-					|| otherLayer == 11)
+				if (otherLayer == GameConstants.LAYER_GROUND || otherLayer == GameConstants.LAYER_PLATFORM 
+					|| otherLayer == GameConstants.LAYER_STATIC_COLLIDER)
 				{
 					isJumpInvoked = true;
 					Invoke("addJumpVelocity", 1.0f);
@@ -132,7 +132,7 @@ public class SpiderController : MonoBehaviour {
 
 		// Layers 11 and 12 reverse the spider after 0.2 s; layer 11 can also trigger the jump
 		// above.
-		if (obj.layer == 11 || obj.layer == 12)
+		if (obj.layer == GameConstants.LAYER_STATIC_COLLIDER || obj.layer == GameConstants.LAYER_ENEMY)
 		{
 			rigidbody.velocity = Vector3.zero;
 			Invoke("changeDirection", 0.2f);

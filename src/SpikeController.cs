@@ -35,7 +35,7 @@ public class SpikeController : MonoBehaviour {
 	void OnCollisionEnter(Collision other)
 	{
 		// Every layer 8 contact costs one health; spikes cannot be stomped.
-		if(other.gameObject.layer == 8)
+		if(other.gameObject.layer == GameConstants.LAYER_PLAYER)
 		{
 				PlayerMainController.getPlayerMainController().reduceHealth(1);
 		}
