@@ -147,7 +147,6 @@ public class BatController : MonoBehaviour {
 		}
 		switch(batState) {
 		case BatStates.BAT_FOLLOW_PLAYER:
-			float distToPlayer = Vector3.Distance(transform.position, playerAction.transform.position);
 			// The target is refreshed every physics step with the player's current position. With
 			// a time of 4 s, the bat eases toward the player instead of snapping.
 			iTween.MoveUpdate(gameObject,
@@ -160,7 +159,6 @@ public class BatController : MonoBehaviour {
 	}
 	void OnCollisionEnter(Collision other) {
 		GameObject other_gameobject = other.gameObject;
-		int other_layer = other_gameobject.layer;
 		if(other_gameobject.tag.Equals("Player")) {
 			// It is a stomp only when the player's pivot is above the top of this collider;
 			// anything else hurts the player.

@@ -100,7 +100,7 @@ public class Buttons : MonoBehaviour {
         }
 		else if (meshRenderer != null && isEnabled)
 		{
-			meshRenderer.materials[0].color = Color.white;;
+			meshRenderer.materials[0].color = Color.white;
 		}
 		isClicked = false;
     }

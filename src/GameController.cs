@@ -98,10 +98,8 @@ public class GameController : MonoBehaviour {
 	}
 	
 	private IEnumerator LoadPicture() {
-		WWW www = null;
-		string url = null;
-		url = "file://" + Application.persistentDataPath + "/screenshot.png";
-		www = new WWW(url);
+		string url = "file://" + Application.persistentDataPath + "/screenshot.png";
+		WWW www = new WWW(url);
 		yield return www;
 		// Waits out whatever remains of the 2 s after completion.
 		if(levelCompletionDeltaTime < 2f) {

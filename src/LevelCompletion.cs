@@ -39,7 +39,7 @@ public class LevelCompletion : MonoBehaviour {
 		// so the share call fires only once per press.
 		if(isShareImage == true && System.IO.File.Exists(Application.persistentDataPath +"/screenshot.png")){
 			isShareImage = false;
-			javaPlugins.Call("shareImage", ""+Application.persistentDataPath +"/screenshot.png");
+			javaPlugins.Call("shareImage", Application.persistentDataPath +"/screenshot.png");
 		}
 	}
 

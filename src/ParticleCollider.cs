@@ -21,7 +21,6 @@ public class ParticleCollider : MonoBehaviour {
 		}
 		if(other.tag.Equals("Player")) {
 			delay = 0f;
-			GameObject other_gameObject = other.gameObject;
 			PlayerMainController.getPlayerMainController().reduceHealth(1);
 		}
 	}

@@ -12,15 +12,11 @@ public class RepositionHUDChild : MonoBehaviour {
 		float baseAspect = 1.4222223f;
 		float orthographicHeight = 2 * camera.orthographicSize;
 		float baseWidth = orthographicHeight * baseAspect;
-		float willDevideBy = orthographicHeight * camera.aspect;
+		float width = orthographicHeight * camera.aspect;
 		
 		// Height cancels, so this is camera.aspect / baseAspect; aspect 1.7777778 gives 1.25.
-		float willMultiplyByX = willDevideBy/baseWidth;
-		
-		float toMultipliedByY = 1;
-		
-		xMulValue = willMultiplyByX;
-		yMulValue = toMultipliedByY;
+		xMulValue = width/baseWidth;
+		yMulValue = 1;
 		
 		repositionHUDChild();
 	}

@@ -116,7 +116,6 @@ public class RoosterController : MonoBehaviour {
 			break;
 		case RoosterStates.ROOSTER_FOLLOW_PLAYER:
 			animation.Play("run");
-			float distToPlayer = Vector3.Distance(transform.position, playerAction.transform.position);
 			// The target is refreshed every physics step with the player's current position. With
 			// a time of 4 s, it closes part of the gap each step instead of snapping onto the
 			// player.
@@ -144,7 +143,6 @@ public class RoosterController : MonoBehaviour {
 	
 	void OnCollisionEnter(Collision other) {
 		GameObject other_gameobject = other.gameObject;
-		int other_layer = other_gameobject.layer;
 		if(other_gameobject.tag.Equals("Player") && !isEnemyDead) {
 			// It is a stomp only when the player's pivot is above the top of this collider. Side
 			// and bottom contacts hurt the player instead.
