@@ -14,13 +14,13 @@ public class GateOpen : MonoBehaviour {
 	private bool isSwitchOn;
 	private Vector3 startPosition;
 	private Vector3 endPosition;
-	private float isReached;
+	private float progress;
 	private bool isGateAnimate;
 
 	// Use this for initialization
 	void Start () {
 		isSwitchOn = false;
-		isReached = 0;
+		progress = 0;
 	}
 	
 	// Update is called once per frame
@@ -29,12 +29,12 @@ public class GateOpen : MonoBehaviour {
 		{
 			// Fraction of the way travelled; Lerp clamps it, so overshooting 1 still lands on the
 			// end.
-			isReached += Time.deltaTime/timeDelay;
-			gate.transform.position = Vector3.Lerp (startPosition, endPosition, isReached);
-			if (isReached >= 1.0f) 
+			progress += Time.deltaTime/timeDelay;
+			gate.transform.position = Vector3.Lerp (startPosition, endPosition, progress);
+			if (progress >= 1.0f) 
 			{
 				isGateAnimate = false;
-				isReached = 0;
+				progress = 0;
 			}
 		}
 	}
@@ -51,7 +51,7 @@ public class GateOpen : MonoBehaviour {
 
 			startPosition = gate.transform.position;
 			endPosition = endPoint;
-			isReached = 0;
+			progress = 0;
 
 			Invoke("resetSwitch", 6.0f);
 		}
@@ -61,7 +61,7 @@ public class GateOpen : MonoBehaviour {
 	{
 		Debug.Log ("resetSwitch: ");
 		isSwitchOn = false;
-		isReached = 0;
+		progress = 0;
 
 		// The return starts from wherever the gate stands now.
 		startPosition = gate.transform.position;

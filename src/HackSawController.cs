@@ -7,7 +7,7 @@ public class HackSawController : MonoBehaviour {
 	private Vector3 leftLimit, rightLimit;
 	private Vector3 startPoint, endPoint;
 	private Vector3 rotationDirection;
-	private float isReached;
+	private float progress;
 	// Use this for initialization
 	void Start () {
 		// Both limits keep the starting y and z; only x differs.
@@ -28,7 +28,7 @@ public class HackSawController : MonoBehaviour {
 			rotationDirection = Vector3.back * rotationSpeed;
 		}
 		// Progress runs from 0 to 1 over moveDelayRate seconds.
-		isReached = 0f;
+		progress = 0f;
 	}
 	
 	private void changeDirection() {
@@ -38,14 +38,14 @@ public class HackSawController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {	
-		isReached += (Time.deltaTime / moveDelayRate);
+		progress += (Time.deltaTime / moveDelayRate);
 
-		transform.position = Vector3.Lerp(startPoint, endPoint, Mathf.SmoothStep(0f, 1f, isReached));
+		transform.position = Vector3.Lerp(startPoint, endPoint, Mathf.SmoothStep(0f, 1f, progress));
 		// Spin per frame eases from 3× rotationSpeed down to 0 as the leg ends. It is applied per
 		// frame, so it depends on frame rate.
-		transform.Rotate(rotationDirection * Mathf.SmoothStep(3f, 0f, isReached));
+		transform.Rotate(rotationDirection * Mathf.SmoothStep(3f, 0f, progress));
 		// At 1 the saw sits on the end point, which becomes the next start point.
-		if(isReached >= 1f) {
+		if(progress >= 1f) {
 			changeDirection();
 		}
 	}

@@ -12,13 +12,13 @@ public class L6OpenGate : MonoBehaviour
 	private Vector3 startPosition;
 	private Vector3 endPosition;
 	
-	private float isReached;
+	private float progress;
 	private bool isStart;
 	private bool isAnimating;
 	void Start () 
 	{
 		isStart = true;
-		isReached = 0.0f;
+		progress = 0.0f;
 		isAnimating = false;
 		startPosition = transform.position;
 		endPosition = endPoint;
@@ -37,7 +37,7 @@ public class L6OpenGate : MonoBehaviour
 			endPosition = endPoint;
 		}
 		isStart = !isStart;
-		isReached = 0.0f;
+		progress = 0.0f;
 		isAnimating = true;
 	}
 	
@@ -47,9 +47,9 @@ public class L6OpenGate : MonoBehaviour
 		{
 			// Progress per second is 1/timeDelay. For example, timeDelay 2 puts the gate halfway
 			// after 1 s. Lerp clamps t to 1, so overshoot lands exactly on the end.
-			isReached += Time.deltaTime / timeDelay;
-			transform.position = Vector3.Lerp(startPosition, endPosition, isReached);
-			if (isReached >= 1.0f)
+			progress += Time.deltaTime / timeDelay;
+			transform.position = Vector3.Lerp(startPosition, endPosition, progress);
+			if (progress >= 1.0f)
 			{
 				isAnimating = false;
 			}
@@ -57,7 +57,7 @@ public class L6OpenGate : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// isReached is not reset here. Once the gate has arrived, a later call leaves it at the end
+	/// progress is not reset here. Once the gate has arrived, a later call leaves it at the end
 	/// and clears isAnimating on the next frame.
 	/// </summary>
 	public void startGateAnimating()

@@ -12,13 +12,13 @@ public class MoveObject : MonoBehaviour {
 	/// <summary>
 	/// Interpolation fraction from 0 to 1 along the current leg.
 	/// </summary>
-	private float isReached;
+	private float progress;
 
 	private bool isStart;
 	
 	void Start () {
 		isStart = true;
-		isReached = 0.0f;
+		progress = 0.0f;
 		startPosition = this.transform.position;
 		endPosition = endPoint;
 	}
@@ -35,20 +35,20 @@ public class MoveObject : MonoBehaviour {
 			endPosition = endPoint;
 		}
 		isStart = !isStart;
-		isReached = 0.0f;
+		progress = 0.0f;
 	}
 
 	void Update () {
 		// timeDelay is seconds per leg; e.g. 2 gives about 0.5 per second. Zero makes the fraction
 		// infinite.
-		isReached = isReached + (Time.deltaTime/timeDelay);
-		transform.position = Vector3.Lerp(startPosition, endPosition, isReached);
-		if(isReached >= 1.0f){
+		progress = progress + (Time.deltaTime/timeDelay);
+		transform.position = Vector3.Lerp(startPosition, endPosition, progress);
+		if(progress >= 1.0f){
 			if(isReverseMovement){
 				toggleEndPoint();
 			}else{
 				// Without reversal the object snaps back to the leg's start and repeats one way.
-				isReached  = 0.0f;
+				progress  = 0.0f;
 			}
 			
 		}

@@ -22,7 +22,7 @@ public class PlayerSkateBoardController : MonoBehaviour {
 	private float skateSpeed;
 	private int skateTime;
 	
-	private float isReached;
+	private float progress;
 	private float rotateZeroSpeed = 5.0f;
 
 	// Use this for initialization
@@ -44,7 +44,7 @@ public class PlayerSkateBoardController : MonoBehaviour {
 		case SkateBoardStates.SKATE_ROTATE_ZERO:
 			
 			skateStartRotation = transform.rotation;
-			isReached = 0.0f; 
+			progress = 0.0f; 
 			
 			break;
 		case SkateBoardStates.SKATE_FOLLOW_PATH:
@@ -74,8 +74,8 @@ public class PlayerSkateBoardController : MonoBehaviour {
 
 		case SkateBoardStates.SKATE_ROTATE_ZERO:
 			// At speed 5 the board is level after 0.2 seconds; Lerp clamps past 1.
-			isReached += Time.deltaTime * rotateZeroSpeed;
-			transform.rotation = Quaternion.Lerp(skateStartRotation, skateEndRotation, isReached);
+			progress += Time.deltaTime * rotateZeroSpeed;
+			transform.rotation = Quaternion.Lerp(skateStartRotation, skateEndRotation, progress);
 			break;
 
 		case SkateBoardStates.SKATE_FOLLOW_PATH:

@@ -13,7 +13,7 @@ public class StarPoints : MonoBehaviour {
 	private bool isCollected;
 	private Vector3 startPosition;
 	private Vector3 endPosition;
-	private float isReached;
+	private float progress;
 
 	// Use this for initialization
 	void Start () {
@@ -31,15 +31,15 @@ public class StarPoints : MonoBehaviour {
 		NumCoinCollected++;
 		HUDController.getHudController().moveCoin(transform, out endPosition);
 		startPosition = transform.position;
-		isReached = 0f;
+		progress = 0f;
 	}
 
 	// Update is called once per frame
 	void Update () {
 		if(isCollected) {
-			isReached += Time.deltaTime / moveTime;
-			transform.position = Vector3.Lerp(startPosition, endPosition, isReached);
-			if(isReached >= 1.0f) {
+			progress += Time.deltaTime / moveTime;
+			transform.position = Vector3.Lerp(startPosition, endPosition, progress);
+			if(progress >= 1.0f) {
 				Destroy(gameObject);
 			}
 		}
