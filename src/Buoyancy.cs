@@ -39,7 +39,7 @@ public class Buoyancy : MonoBehaviour
 		// Slicing runs with identity rotation at the origin, so the bounds are axis-aligned in
 		// local space. The pose is restored afterwards.
 		Quaternion currentRotation = transform.rotation;
-		Vector3 currentPossition = transform.position;
+		Vector3 currentPosition = transform.position;
 		transform.rotation = Quaternion.identity;
 		transform.position = Vector3.zero;
 
@@ -65,7 +65,7 @@ public class Buoyancy : MonoBehaviour
 		voxels = SliceIntoVoxels(isMeshCollider && isConcave);
 
 		transform.rotation =currentRotation;
-		transform.position = currentPossition;
+		transform.position = currentPosition;
 
 		// Volume comes from mass and density, not the mesh. For example, mass 500 and density 500
 		// give 1 m³, so the total lift is 1000 × 9.81 × 1 = 9810 N, split evenly over the points.

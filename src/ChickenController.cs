@@ -17,7 +17,7 @@ public class ChickenController : MonoBehaviour
 	private float enemyVelocityX;
 	private bool isJumpInvoked;
 	private bool isEnemyDead;
-	private int rooster_health = 3;
+	private int chicken_health = 3;
 	
 	void Start () 
 	{	
@@ -128,20 +128,20 @@ public class ChickenController : MonoBehaviour
 			rigidbody.velocity = Vector3.zero;
 			Invoke("changeDirection", 0.2f);
 		}
-		else if (gameObj.tag.Equals("Player") && rooster_health == 3)
+		else if (gameObj.tag.Equals("Player") && chicken_health == 3)
 		{	
 			if (gameObj.renderer.bounds.min.y > transform.position.y)
 			{
-				Debug.Log("rooster_health " +rooster_health);
-				rooster_health--;
-				Debug.Log("after rooster health " +rooster_health);
+				Debug.Log("chicken_health " +chicken_health);
+				chicken_health--;
+				Debug.Log("after chicken health " +chicken_health);
 				playerActionController.addJumpVelocity(6.0f);
 			}
 			else
 			{
 				PlayerMainController.getPlayerMainController().reduceHealth(1);
 			}
-		}else if(gameObj.tag.Equals("Player") && rooster_health < 3 && !isEnemyDead)
+		}else if(gameObj.tag.Equals("Player") && chicken_health < 3 && !isEnemyDead)
 		{
 			playerActionController.addJumpVelocity(6.0f);
 			

@@ -9,7 +9,7 @@ public class HUDController : MonoBehaviour {
 	/// <summary>
 	/// Set in Start; null until a HUDController has started.
 	/// </summary>
-	private static HUDController hudControllers;
+	private static HUDController hudController;
 	public Camera mainCamera;
 	public Camera hudCamera;
 	public GameController gameController;
@@ -20,7 +20,7 @@ public class HUDController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		hudControllers = this;
+		hudController = this;
 		 powerUpTimeContainer.SetActive(false);
 		// Ordered Life6 down to Life1, so index 0 is the last heart shown.
 		heartArray = new GameObject[] {
@@ -32,7 +32,7 @@ public class HUDController : MonoBehaviour {
 
 	public static HUDController getHudController()
 	{
-		return hudControllers;
+		return hudController;
 	}
 
 	
@@ -98,7 +98,7 @@ public class HUDController : MonoBehaviour {
 	
 	public void reduceEnemyHealth(int health) {
 		Vector3 tempScale = EnemyHealthBar.transform.localScale;
-		Vector3 barMinPosX = EnemyHealthBar.renderer.bounds.min;
+		Vector3 barMin = EnemyHealthBar.renderer.bounds.min;
 		if(health <= 0) {
 			tempScale.x = 0;
 		} else {
@@ -109,7 +109,7 @@ public class HUDController : MonoBehaviour {
 		EnemyHealthBar.transform.localScale = tempScale;
 		Vector3 curPosition = EnemyHealthBar.transform.position;
 		// Re-centres the bar so its left edge stays put and it shrinks toward the left.
-		curPosition.x = barMinPosX.x + EnemyHealthBar.renderer.bounds.extents.x;
+		curPosition.x = barMin.x + EnemyHealthBar.renderer.bounds.extents.x;
 		EnemyHealthBar.transform.position = curPosition;
 	}
 

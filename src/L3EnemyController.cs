@@ -30,9 +30,9 @@ public class L3EnemyController : MonoBehaviour {
 	void Update () 
 	{
 		// Only x is forced each frame, so gravity still drives y.
-		Vector3 tmpVeclocity = rigidbody.velocity;
-		tmpVeclocity.x = enemyVelocityX;
-		rigidbody.velocity = tmpVeclocity;
+		Vector3 tmpVelocity = rigidbody.velocity;
+		tmpVelocity.x = enemyVelocityX;
+		rigidbody.velocity = tmpVelocity;
 	}
 
 	void OnCollisionEnter(Collision other)

@@ -93,24 +93,24 @@ public class L6RoboController : MonoBehaviour
 			Vector3 temp = rigidbody.velocity;
 			temp.x = enemyVelocityX;
 			rigidbody.velocity = temp;
-			Vector3 temp2 = transform.position;
+			Vector3 tempPosition = transform.position;
 			// A limit of 0 means that side has no limit.
-			if (leftLimitX != 0 && temp2.x < leftLimitX)
+			if (leftLimitX != 0 && tempPosition.x < leftLimitX)
 			{
 				rigidbody.velocity = Vector3.zero;
-				temp2.x = leftLimitX;
-				transform.position = temp2;
+				tempPosition.x = leftLimitX;
+				transform.position = tempPosition;
 				roboState = L6RoboState.ROBO_IDLE;
 				// ROBO_IDLE keeps this branch from running again, so only one turn is scheduled
 				// per arrival. changeDirection sets ROBO_MOVE again.
 				Invoke("changeDirection", 2.0f);
 			}
-			else if (rightLimitX != 0 && temp2.x > rightLimitX)
+			else if (rightLimitX != 0 && tempPosition.x > rightLimitX)
 			{
 				// The right side is clamped 0.1 inside the limit, while the left side is clamped
 				// exactly onto it.
-				temp2.x = rightLimitX - 0.1f;
-				transform.position = temp2;
+				tempPosition.x = rightLimitX - 0.1f;
+				transform.position = tempPosition;
 				rigidbody.velocity = Vector3.zero;
 				roboState = L6RoboState.ROBO_IDLE;
 				Invoke("changeDirection", 2.0f);

@@ -45,7 +45,7 @@ public class LevelCompletion : MonoBehaviour {
 
 	public void updateLevelCompletion(int score, int timeTaken){
 		textScore.text = ""+score;
-		textNumMysteryCollected.text = "= "+PowerUpController.NumMystryBoxCollected;
+		textNumMysteryCollected.text = "= "+PowerUpController.NumMysteryBoxCollected;
 		textNumCoinsCollected.text = "= "+StarPoints.NumCoinCollected;
 	}
 	

@@ -5,13 +5,13 @@ using UnityEngine;
 /// </summary>
 public class PowerUpController : MonoBehaviour {
 
-	public static int NumMystryBoxCollected ;
+	public static int NumMysteryBoxCollected ;
 	private HUDController hudcontroller;
 	private GameObject magnet;
 
 	// Use this for initialization
 	void Start () {
-		NumMystryBoxCollected = 0;
+		NumMysteryBoxCollected = 0;
 		hudcontroller = GameObject.Find("HUD").GetComponent<HUDController>();
 		magnet=transform.Find("Magnet").gameObject;
 
@@ -56,7 +56,7 @@ public class PowerUpController : MonoBehaviour {
 				score=-10000;
 			}
 			GameObject.Find("GameController").GetComponent<GameController>().addScore(score);
-			NumMystryBoxCollected++;
+			NumMysteryBoxCollected++;
 		}
 	}
 

@@ -73,9 +73,9 @@ public class SpiderController : MonoBehaviour {
 
 	void addJumpVelocity () 
 	{
-		Vector3 tmpVeclocity = rigidbody.velocity;
-		tmpVeclocity.y = jumpVelocity;
-		rigidbody.velocity = tmpVeclocity;
+		Vector3 tmpVelocity = rigidbody.velocity;
+		tmpVelocity.y = jumpVelocity;
+		rigidbody.velocity = tmpVelocity;
 		isJumpInvoked = false;
 	}
 
@@ -106,9 +106,9 @@ public class SpiderController : MonoBehaviour {
 	{
 		if (isEnemyDead) return;
 
-		Vector3 tmpVeclocity = rigidbody.velocity;
-		tmpVeclocity.x = enemyVelocityX;
-		rigidbody.velocity = tmpVeclocity;
+		Vector3 tmpVelocity = rigidbody.velocity;
+		tmpVelocity.x = enemyVelocityX;
+		rigidbody.velocity = tmpVelocity;
 	}
 
 	void OnCollisionEnter(Collision other)

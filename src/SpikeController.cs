@@ -27,9 +27,9 @@ public class SpikeController : MonoBehaviour {
 	void Update () 
 	{
 		// x is forced to a constant every frame, and y is left to gravity.
-		Vector3 tmpVeclocity = rigidbody.velocity;
-		tmpVeclocity.x = spikeVelocityX;
-		rigidbody.velocity = tmpVeclocity;
+		Vector3 tmpVelocity = rigidbody.velocity;
+		tmpVelocity.x = spikeVelocityX;
+		rigidbody.velocity = tmpVelocity;
 	}
 
 	void OnCollisionEnter(Collision other)

@@ -239,7 +239,7 @@ public class LevelPlayTests : Play {
 		player.transform.position = new Vector3(25f, 0f, 0f);
 		Host.Frame();
 		Assert.Equal("10000", text("HUD_Score"));
-		Assert.Equal(2, PowerUpController.NumMystryBoxCollected);
+		Assert.Equal(2, PowerUpController.NumMysteryBoxCollected);
 		Host.Run(1.1f);
 		Assert.True(box == null);
 	}
